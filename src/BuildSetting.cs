@@ -23,6 +23,11 @@ public class BuildSetting : MonoBehaviour
         // before any score is reported.
         Instance = this;
 
+        if (GameCenterEnabled)
+        {
+            GameCenter.Init();
+        }
+
         // Keeps the screen from dimming or locking while the game runs.
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
 

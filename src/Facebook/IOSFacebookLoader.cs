@@ -1,6 +1,6 @@
 namespace Facebook
 {
-    using FB;
+    using static FB;
     using UnityEngine;
 
     /// <summary>
