@@ -124,7 +124,7 @@ public class GameTests : SceneTest
 	{
 		var screen = Run("frames 1; show");
 		Assert.Contains("clip=Metropo playing volume=0.05", screen);
-		Assert.Contains("volume=1 ", Run("frames 130; show"));
+		Assert.Contains("clip=Metropo playing volume=1 ", Run("frames 130; show"));
 		Run("send Game sound");
 		Assert.Equal(0, AudioListener.volume);
 		Assert.Equal("music2", Find<UIButton>("btn_sound").normalSprite);
@@ -191,7 +191,7 @@ public class GameTests : SceneTest
 		Assert.StartsWith("Please Init first!", GUILayout.text);
 		Run("gui PostUserScores; frames 1");
 		Assert.StartsWith("Please Login first!", GUILayout.text);
-		Run("gui Login; frames 1; gui GetAppScores; frames 1");
+		Run("gui Init; frames 1; gui Login; frames 1; gui GetAppScores; frames 1");
 		Assert.StartsWith("Success Response:{\"data\":[]}", GUILayout.text);
 		Run("gui AppRequest; frames 1; gui TakeScreenshot; frames 1");
 		Assert.StartsWith("Success Response:{\"id\":\"2\"}", GUILayout.text);
