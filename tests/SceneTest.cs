@@ -68,5 +68,5 @@ public abstract class SceneTest
 	/// <summary>A run with the obstacle of the first spawn on screen.</summary>
 	protected string StartRun() { return Run("frames 1; send Game startgame; frames 54"); }
 
-	protected static string Repeat(string command, int times) { return string.Join(";", new string[times].Select(_ => command)); }
+	protected static string Repeat(string command, int times) { return string.Join(";", Enumerable.Repeat(command, times)); }
 }
