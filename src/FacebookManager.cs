@@ -329,6 +329,7 @@ public class FacebookManager : MonoBehaviour {
 		tex.Apply();
 		// Encode the texture into a PNG
 		byte[] pngBytes = tex.EncodeToPNG();
+		Destroy(tex);
 		
 		WWWForm wwwForm = new WWWForm();
 		wwwForm.AddBinaryData("image", pngBytes, "image.png");

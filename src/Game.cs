@@ -149,9 +149,8 @@ public class Game : MonoBehaviour {
 		FacebookManager.GetAppScores ((result) => {
             IDictionary data = Facebook.MiniJSON.Json.Deserialize (result.Text) as IDictionary;
 			Debug.Log(result.Text);
-			// Compares the object against an empty string by reference; any deserialized value
-			// passes.
-			if (data["data"] != string.Empty)
+			// A failed request or a reply without a data list leaves the board as it is.
+			if (data != null && data["data"] is IList)
 			{
 				txt_score.text = string.Empty;
 				IList scores = (IList)data["data"];

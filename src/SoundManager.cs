@@ -37,6 +37,8 @@ public class SoundManager : MonoBehaviour
 			parent = new GameObject(parentName);
 		}
 		go.transform.parent = parent.transform;
+		// Only a root is kept across loads, so the holder is kept with it.
+		DontDestroyOnLoad(parent);
 	}
 
 	/// <summary>
@@ -90,6 +92,8 @@ public class SoundManager : MonoBehaviour
 		{
 			CreateInstance();
 		}
+		// A fade still running would step the volume alongside this one.
+		Instance.StopAllCoroutines();
 		if (fade)
 		{
 			// The fade ends at volume 0 but the source keeps playing.
@@ -108,6 +112,7 @@ public class SoundManager : MonoBehaviour
 		{
 			CreateInstance();
 		}
+		Instance.StopAllCoroutines();
 		bgmPlayingClip = name;
 		bgm.clip = GetClip(name);
 		bgm.loop = true;

@@ -182,7 +182,9 @@ namespace Facebook.MiniJSON
 	{
 		public static object Deserialize(string json)
 		{
-			using (var doc = JsonDocument.Parse(json)) return Convert(doc.RootElement);
+			// What can't be parsed, an empty reply too, gives null.
+			try { using (var doc = JsonDocument.Parse(json)) return Convert(doc.RootElement); }
+			catch (JsonException) { return null; }
 		}
 
 		static object Convert(JsonElement e)

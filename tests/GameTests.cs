@@ -125,6 +125,17 @@ public class GameTests : SceneTest
 		var screen = Run("frames 1; show");
 		Assert.Contains("clip=Metropo playing volume=0.05", screen);
 		Assert.Contains("clip=Metropo playing volume=1 ", Run("frames 130; show"));
+		var bgm = Find<AudioSource>("SoundManager");
+		SoundManager.StopBGM(true);
+		SoundManager.PlayBGM("Metropo");
+		Run("frames 130");
+		Assert.Equal(1, bgm.volume, 3);
+		SoundManager.PlayBGM("Metropo");
+		SoundManager.StopBGM(true);
+		Run("frames 130");
+		Assert.Equal(0, bgm.volume, 3);
+		Scene.Load();
+		Assert.True(bgm != null);
 		Run("send Game sound");
 		Assert.Equal(0, AudioListener.volume);
 		Assert.Equal("music2", Find<UIButton>("btn_sound").normalSprite);
