@@ -194,16 +194,14 @@ public class FacebookManager : MonoBehaviour {
 		{
 			if (IsLoggedIn)
 			{
-				string lnk = link;
-				FB.Feed(string.Empty, lnk, linkName, linkCaption, linkDescription, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, null, callback);
+				FB.Feed(string.Empty, link, linkName, linkCaption, linkDescription, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, null, callback);
 			}
 			else
 			{
 				FB.Login("publish_actions", delegate(FBResult result){
 					if (FB.IsLoggedIn)
 					{
-						string lnk = link;
-						FB.Feed(string.Empty, lnk, linkName, linkCaption, linkDescription, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, null, callback);
+								FB.Feed(string.Empty, link, linkName, linkCaption, linkDescription, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, null, callback);
 					}
 					else
 					{
