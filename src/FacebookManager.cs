@@ -201,7 +201,7 @@ public class FacebookManager : MonoBehaviour {
 				FB.Login("publish_actions", delegate(FBResult result){
 					if (FB.IsLoggedIn)
 					{
-								FB.Feed(string.Empty, link, linkName, linkCaption, linkDescription, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, null, callback);
+						FB.Feed(string.Empty, link, linkName, linkCaption, linkDescription, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, null, callback);
 					}
 					else
 					{
